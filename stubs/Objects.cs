@@ -226,22 +226,24 @@ namespace UnityEngine
 
         internal override bool Done(float gameTime, float realTime)
         {
-            return (left -= gameTime) <= 0;
+            return (left -= Elapsed(gameTime, realTime)) <= 0;
+        }
+
+        internal virtual float Elapsed(float gameTime, float realTime)
+        {
+            return gameTime;
         }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
+    public class WaitForSecondsRealtime : WaitForSeconds
     {
-        float left;
-
-        public WaitForSecondsRealtime(float seconds)
+        public WaitForSecondsRealtime(float seconds) : base(seconds)
         {
-            left = seconds;
         }
 
-        internal override bool Done(float gameTime, float realTime)
+        internal override float Elapsed(float gameTime, float realTime)
         {
-            return (left -= realTime) <= 0;
+            return realTime;
         }
     }
 
