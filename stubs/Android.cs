@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        protected readonly string className;
+        readonly string className;
 
         public AndroidJavaObject(string className, params object[] args)
         {
