@@ -66,5 +66,18 @@ public class AdsScript : MonoBehaviour {
     void onRewardedVideoEvent(string eventName, string msg)
     {
         Debug.Log("handler onRewardedVideoEvent---" + eventName + "   " + msg);
+        // A rewarded video requested in case 1 is shown as soon as its load finishes.
+        if (eventName == AdmobEvent.onAdLoaded)
+        {
+            Admob.Instance().showRewardedVideo();
+        }
+    }
+
+    // The Admob instance outlives this object, so its handlers go when the menu scene unloads.
+    void OnDestroy()
+    {
+        Admob.Instance().bannerEventHandler -= onBannerEvent;
+        Admob.Instance().interstitialEventHandler -= onInterstitialEvent;
+        Admob.Instance().rewardedVideoEventHandler -= onRewardedVideoEvent;
     }
 }

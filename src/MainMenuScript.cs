@@ -109,35 +109,35 @@ public class MainMenuScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// scrollValue runs from 0 to 6 and wraps at both ends. The scrollbar value is scrollValue / 6,
-    /// so position 4 gives about 0.667.
+    /// scrollValue runs from 0 to 5, one position per step, and wraps at both ends. The scrollbar
+    /// value is scrollValue / 5, so position 4 gives 0.8.
     /// </summary>
     public void Previous_UI()
     {
-        // values = 0.166
+        // values = 0.2
         // array start = 0
 
         if (scrollValue == 0)
         {
-            // Wraps from the first position to the last: 7, minus one, gives 6, and 6 / 6 = 1.
-            scrollValue = 6 + 1;
+            // Wraps from the first position to the last: 6, minus one, gives 5, and 5 / 5 = 1.
+            scrollValue = 5 + 1;
         }
 
-        // 6 0.166
+        // 5 0.2
 
         scrollValue--;
-        // scrollValue is a float, so this division keeps fractions; position 1 gives about 0.167.
-        eggCollectionScrollbar.value = scrollValue / eggCollectionScrollbar.numberOfSteps;
+        // scrollValue is a float, so this division keeps fractions; position 1 gives 0.2.
+        eggCollectionScrollbar.value = scrollValue / (eggCollectionScrollbar.numberOfSteps - 1);
     }
     public void Next_UI()
     {
-        // 0.666/0.166 = 4 
-        if (scrollValue == 6)
+        // 0.8/0.2 = 4 
+        if (scrollValue == 5)
         {
             // Wraps from the last position back to 0 after the increment.
             scrollValue = -1;
         }
         scrollValue++;
-        eggCollectionScrollbar.value = scrollValue / eggCollectionScrollbar.numberOfSteps;
+        eggCollectionScrollbar.value = scrollValue / (eggCollectionScrollbar.numberOfSteps - 1);
     }
 }

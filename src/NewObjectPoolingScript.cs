@@ -50,6 +50,8 @@ public class NewObjectPoolingScript : MonoBehaviour
         if (willGrow)
         {
             GameObject obj = Instantiate(pooledObject);
+            obj.transform.parent = canvas.transform;
+            obj.SetActive(false);
             pooledObjects.Add(obj);
             return obj;
         }

@@ -52,15 +52,19 @@ public class ShareScore : MonoBehaviour
             AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
             intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 
-            AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-            AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
+            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+
+            // From Android 7 a file:// URI handed to another app throws, so the file goes out as a
+            // content:// URI of the FileProvider that the Android plug-in's manifest declares.
+            AndroidJavaClass fileProviderClass = new AndroidJavaClass("androidx.core.content.FileProvider");
+            AndroidJavaObject fileObject = new AndroidJavaObject("java.io.File", destination);
+            AndroidJavaObject uriObject = fileProviderClass.CallStatic<AndroidJavaObject>("getUriForFile", currentActivity, Application.identifier + ".fileprovider", fileObject);
+            intentObject.Call<AndroidJavaObject>("addFlags", intentClass.GetStatic<int>("FLAG_GRANT_READ_URI_PERMISSION"));
 
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "പാതാളത്തില്\u200D നിന്നും മാവേലിയെ രക്ഷിക്കാന്\u200D കഴിയുമോ  ? https://play.google.com/store/apps/details?id=com.example.eggjump.. Download ചെയ്യൂ 🌟Share ചെയ്യൂ😀 ");
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
-
-            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share your new score");
             currentActivity.Call("startActivity", chooser);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's bridge to Android's Java classes. There is no Android: each call prints
-// "<class>.<method>(<arguments>)" and returns an object named after that call.
+// "<class>.<method>(<arguments>)" and returns an object named after that call. Java's number
+// constants read as 0.
 using System;
 
 namespace UnityEngine
@@ -10,7 +11,7 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
+            this.className = args.Length == 0 ? className : className + "(" + string.Join(", ", args) + ")";
         }
 
         public void Call(string methodName, params object[] args)
@@ -31,6 +32,10 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             string field = className + "." + fieldName;
+            if (typeof(T).IsValueType)
+            {
+                return default(T);
+            }
             return typeof(T) == typeof(string) ? (T)(object)field : (T)(object)new AndroidJavaObject(field);
         }
 

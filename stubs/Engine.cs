@@ -47,6 +47,10 @@ namespace Stubs
         {
             foreach (var o in Objects)
             {
+                foreach (var behaviour in o.components.OfType<MonoBehaviour>().Where(b => b.awoken))
+                {
+                    behaviour.Send("OnDestroy");
+                }
                 o.destroyed = true;
             }
             Objects.Clear();

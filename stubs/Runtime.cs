@@ -58,6 +58,12 @@ namespace UnityEngine
             get { return false; }
         }
 
+        // The package name of the player settings, as the store link in ShareScore gives it.
+        public static string identifier
+        {
+            get { return "com.example.eggjump"; }
+        }
+
         public static string persistentDataPath
         {
             get

@@ -66,7 +66,7 @@ public class JobTests
     {
         Run("call MainMenuScript.Start_UI", "call MainMenuScript.Next_UI");
         var scrollbar = GameObject.Find("Egg Collection").GetComponent<Scrollbar>();
-        Assert.Equal(1f / 6, scrollbar.value, 3);
+        Assert.Equal(0.2f, scrollbar.value, 3);
         Run("call MainMenuScript.Previous_UI", "call MainMenuScript.Previous_UI");
         Assert.Equal(1f, scrollbar.value);
         Run("call MainMenuScript.Next_UI");
@@ -280,7 +280,7 @@ public class JobTests
     public void MenuShowsOneAdFormat()
     {
         var printed = output.ToString();
-        var formats = new[] { "Ad: interstitial shown", "handler onRewardedVideoEvent---onAdLoaded", "Ad: banner shown at position 5, margin 0" };
+        var formats = new[] { "Ad: interstitial shown", "Ad: rewarded video shown", "Ad: banner shown at position 5, margin 0" };
         Assert.Single(formats, printed.Contains);
     }
 
@@ -291,8 +291,11 @@ public class JobTests
         var screenshot = Path.Combine(folder, "screenshot.png");
         Assert.True(File.Exists(screenshot));
         var printed = output.ToString();
-        Assert.Contains("android.net.Uri.parse(file://" + screenshot + ")", printed);
-        Assert.Contains("setType(image/jpeg)", printed);
+        // A file:// URI throws from Android 7: the screenshot goes out through the FileProvider.
+        Assert.DoesNotContain("file://", printed);
+        Assert.Contains("getUriForFile(com.unity3d.player.UnityPlayer.currentActivity, com.example.eggjump.fileprovider, java.io.File(" + screenshot + "))", printed);
+        Assert.Contains("addFlags(", printed);
+        Assert.Contains("setType(image/png)", printed);
         Assert.Contains("createChooser(android.content.Intent, Share your new score)", printed);
         Assert.Single(printed.Split('\n'), l => l.Contains("setAction"));
         Assert.True(Shown("Share Canvas"));
