@@ -25,7 +25,7 @@ public class EggFallDetectionScript : MonoBehaviour {
             // Respawns the egg 41 units above the last nest landed in, so lastPlatform must be set
             // before any fall reaches here.
             col.gameObject.transform.position = EggScript.lastPlatform.transform.position + new Vector3(0, 41, 0);
-            col.gameObject.transform.parent = EggScript.lastPlatform.transform.parent.transform;
+            col.gameObject.transform.parent = EggScript.lastPlatform.transform.parent;
             EggScript.isJumping = false;
             // A life is taken only while some remain; a fall at zero lives ends the game instead.
             if (EggScript.totalLifes > 0)

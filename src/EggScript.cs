@@ -105,7 +105,7 @@ public class EggScript : MonoBehaviour
         // methods run in the same frame, in no fixed order.
         yield return new WaitForSeconds(0.2f);     
         var newObject = NewObjectPoolingScript.current.GetPooledObject();
-        newObject.transform.position = nestGenPoint.transform.position + new Vector3(0, -240, 0);
+        newObject.transform.position = nestGenPoint.position + new Vector3(0, -240, 0);
         newObject.SetActive(true);
 
     }
@@ -211,14 +211,14 @@ public class EggScript : MonoBehaviour
             Time.timeScale = 0;
             highScoreText_GameOver.text = "High Score:" + highScore.ToString();
             scoreText_GameOver.text = "Score: " + score.ToString();
-            GameOver_PlayerNameText.text = "Player:"+LogName.ToString();
+            GameOver_PlayerNameText.text = "Player:"+LogName;
             gameOverScreen.SetActive(true);
             gameOverText.SetActive(true);
             SoundManagerScript.gameOverAudioSource.Play();
             isGameOver = false;
             isGameFinished = true;
         }
-        eggLeftText.text = (totalLifes).ToString();
+        eggLeftText.text = totalLifes.ToString();
         scoreText.text = "Score: " + score.ToString();
         SetWinScoreText();
         highScoreText.text = "High Score: " + highScore.ToString();
@@ -238,7 +238,7 @@ public class EggScript : MonoBehaviour
                 var nest = NewObjectPoolingScript.current.GetPooledObject();
                 nest.SetActive(true);
                 // The integer range gives an x offset from -80 to 79.
-                nest.transform.position = nestGenPoint.transform.position + new Vector3(Random.Range(-80, 80), 0, 0);
+                nest.transform.position = nestGenPoint.position + new Vector3(Random.Range(-80, 80), 0, 0);
                 nest.transform.rotation = Quaternion.identity;
                 nest.transform.parent = canvas.transform;
                 totalBowlGenerated++;
@@ -263,7 +263,7 @@ public class EggScript : MonoBehaviour
             Time.timeScale = 0;
             highScoreText_GameOver.text = "High Score:" + highScore.ToString();
             scoreText_GameOver.text = "Score: " + score.ToString();
-            GameOver_PlayerNameText.text = "Player :" + LogName.ToString();
+            GameOver_PlayerNameText.text = "Player :" + LogName;
             gameOverScreen.SetActive(true);
             gameWinText.SetActive(true);
             SoundManagerScript.gameWinAudioSource.Play();
@@ -280,7 +280,6 @@ public class EggScript : MonoBehaviour
             SoundManagerScript.buttonAudioSource.Play();
             loginPanelScreen.SetActive(false);
         }
-        else { }
     }
     void LateUpdate()
     {
@@ -305,7 +304,7 @@ public class EggScript : MonoBehaviour
             {
                 var nest = NewObjectPoolingScript.current.GetPooledObject();
                 nest.SetActive(true);
-                nest.transform.position = nestGenPoint.transform.position + new Vector3(Random.Range(-80, 80), 0, 0);
+                nest.transform.position = nestGenPoint.position + new Vector3(Random.Range(-80, 80), 0, 0);
                 nest.transform.rotation = Quaternion.identity;
                 nest.transform.parent = canvas.transform;
                 totalBowlGenerated++;

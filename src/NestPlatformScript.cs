@@ -25,7 +25,7 @@ public class NestPlatformScript : MonoBehaviour {
                 EggScript.score = EggScript.score + 10;
                 col.gameObject.transform.rotation = Quaternion.identity;
                 EggScript.isJumping = false;
-                col.gameObject.transform.parent = this.transform.parent.transform;
+                col.gameObject.transform.parent = this.transform.parent;
                 
             }
 		}

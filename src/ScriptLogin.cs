@@ -33,7 +33,7 @@ public class ScriptLogin : MonoBehaviour
         // Remove then add keeps a single listener despite running every frame.
         btnSubmit.onClick.RemoveListener(validateLogin);
         btnSubmit.onClick.AddListener(validateLogin);
-        PlayerNameText.text = "Player: " + LogName.ToString();
+        PlayerNameText.text = "Player: " + LogName;
     }
 
     public void validateLogin()
@@ -45,6 +45,5 @@ public class ScriptLogin : MonoBehaviour
             loginPanelScreen.SetActive(false);
             loginPanelPage.SetActive(true);
         }
-        else { }
     }
 }
