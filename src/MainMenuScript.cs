@@ -114,16 +114,11 @@ public class MainMenuScript : MonoBehaviour {
     /// </summary>
     public void Previous_UI()
     {
-        // values = 0.2
-        // array start = 0
-
         if (scrollValue == 0)
         {
             // Wraps from the first position to the last: 6, minus one, gives 5, and 5 / 5 = 1.
-            scrollValue = 5 + 1;
+            scrollValue = eggCollectionScrollbar.numberOfSteps;
         }
-
-        // 5 0.2
 
         scrollValue--;
         // scrollValue is a float, so this division keeps fractions; position 1 gives 0.2.
@@ -131,8 +126,7 @@ public class MainMenuScript : MonoBehaviour {
     }
     public void Next_UI()
     {
-        // 0.8/0.2 = 4 
-        if (scrollValue == 5)
+        if (scrollValue == eggCollectionScrollbar.numberOfSteps - 1)
         {
             // Wraps from the last position back to 0 after the increment.
             scrollValue = -1;
