@@ -11,7 +11,6 @@ public class NestScript : MonoBehaviour
     public BoxCollider childObject;
      private float moveSpeed;
     
-    int select;
     int platformDirection = 1 ;
     System.Random random = new System.Random();
     void OnTriggerEnter(Collider col)
@@ -39,8 +38,7 @@ public class NestScript : MonoBehaviour
     void OnEnable()
     {
         // Next(0, 2) returns 0 or 1, because the upper bound is excluded.
-        select = random.Next(0,2);
-        switch (select)
+        switch (random.Next(0, 2))
         {
             case 0:
                 platformDirection = 1;
@@ -58,8 +56,7 @@ public class NestScript : MonoBehaviour
     void Start()
     {
 
-        select = random.Next(0, 2);
-        switch (select)
+        switch (random.Next(0, 2))
         {
             case 0:
                 platformDirection = 1;
