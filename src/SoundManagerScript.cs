@@ -25,7 +25,7 @@ public class SoundManagerScript : MonoBehaviour
     public static AudioSource eggFallAudioSource;
 
 
-    //---- For Add Audio Component in object
+    // Adds one AudioSource for the clip to this object.
 
     AudioSource AddAudio(AudioClip clip, bool playOnAwake, bool loop, float volume)
     {
